@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// The engine's state is static, as the scripts' is: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A run of the start as a new program: the static state of the scripts and stand-ins as at launch,
+/// the scene built by the start's own code, and the start's commands with what they print.
+/// </summary>
+class Session
+{
+	readonly StringWriter output = new StringWriter();
+
+	public Session(string scene, bool keepPrefs = false)
+	{
+		if (!keepPrefs)
+			PlayerPrefs.DeleteAll();
+		foreach (Type type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
+		{
+			FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			if (type.ContainsGenericParameters || fields.Any(f => f.IsInitOnly))
+				continue;
+			foreach (FieldInfo field in fields.Where(f => !f.IsLiteral))
+				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			type.TypeInitializer?.Invoke(null, null);
+		}
+		Console.SetOut(output);
+		Scenes.Start(scene, false);
+	}
+
+	/// <summary>
+	/// Runs the commands and gives what they printed.
+	/// </summary>
+	public string Do(params string[] commands)
+	{
+		int start = output.GetStringBuilder().Length;
+		foreach (string command in commands)
+			Program.Run(command);
+		return output.ToString().Substring(start);
+	}
+
+	/// <summary>
+	/// Picks a menu button and then its difficulty strip, and lets the round's first frame pass.
+	/// </summary>
+	public string Start(int mode, int difficulty)
+	{
+		string click = "click " + (mode % 2 * 240 + 120) + " " + (mode / 2 * 200 + 33 + difficulty * 67);
+		return Do(click, "wait 0.5", click, "wait 0.1");
+	}
+
+	/// <summary>
+	/// The renderers that show: x, y, width, height, r, g, b, a.
+	/// </summary>
+	public List<float[]> Cubes()
+	{
+		return Do("show").Split('\n').Where(l => l.StartsWith("renderer"))
+			.Select(l => l.Split(' ').Skip(2).Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray()).ToList();
+	}
+
+	/// <summary>
+	/// The untapped targets: full colour, neither the dark tile's nor red.
+	/// </summary>
+	public List<float[]> Targets()
+	{
+		return Cubes().Where(c => c[7] == 1 && c[4] != 0.07f && c[5] != 0).ToList();
+	}
+
+	/// <summary>
+	/// Clicks the lowest target's centre, offset by dy; with no target on screen a frame passes.
+	/// </summary>
+	public string Tap(float dy = 0)
+	{
+		float[] target = Targets().OrderBy(c => c[1]).LastOrDefault();
+		if (target == null)
+			return Do("wait 0.02");
+		return Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", target[0] + target[2] / 2, target[1] + target[3] / 2 + dy));
+	}
+}
