@@ -456,6 +456,7 @@ public class TileManager : MonoBehaviour
                 {
                     IsTapDeath = false;
                     GameManager.SetGS(GameManager.GS.DEAD);
+                    return;
                 }
             }
         }
