@@ -15,21 +15,29 @@ using UnityEngine;
 /// </summary>
 class Session
 {
+	public const string Exit = "click 100 580", Again = "click 350 580", More = "click 360 700";
+
+	// The static fields of the scripts and stand-ins as the program launched; readonly ones are
+	// left out, as Engine.Load and each frame clear them.
+	static readonly List<KeyValuePair<FieldInfo, object>> launch = new List<KeyValuePair<FieldInfo, object>>();
+
 	readonly StringWriter output = new StringWriter();
+
+	static Session()
+	{
+		foreach (Type type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
+			if (!type.ContainsGenericParameters)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsLiteral && !field.IsInitOnly)
+						launch.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+	}
 
 	public Session(string scene, bool keepPrefs = false)
 	{
 		if (!keepPrefs)
 			PlayerPrefs.DeleteAll();
-		foreach (Type type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
-		{
-			FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-			if (type.ContainsGenericParameters || fields.Any(f => f.IsInitOnly))
-				continue;
-			foreach (FieldInfo field in fields.Where(f => !f.IsLiteral))
-				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
+		foreach (KeyValuePair<FieldInfo, object> field in launch)
+			field.Key.SetValue(null, field.Value);
 		Console.SetOut(output);
 		Scenes.Start(scene, false);
 	}
@@ -80,5 +88,15 @@ class Session
 		if (target == null)
 			return Do("wait 0.02");
 		return Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", target[0] + target[2] / 2, target[1] + target[3] / 2 + dy));
+	}
+
+	/// <summary>
+	/// Clicks a dark tile in the current row.
+	/// </summary>
+	public string Lose()
+	{
+		float[] target = Targets().OrderBy(c => c[1]).Last();
+		float[] dark = Cubes().First(c => c[1] == target[1] && c[4] == 0.07f);
+		return Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", dark[0] + dark[2] / 2, dark[1] + dark[3] / 2));
 	}
 }
