@@ -13,7 +13,7 @@ public class MoreHudManager : MonoBehaviour
 	public static int OptionRemovedAds = 0;
 	public static bool HasTapAnimation = true;
 
-	public const string RemoveAdsProduct = "remove_ads";
+	const string RemoveAdsProduct = "remove_ads";
 
 	public Texture2D WhitePixel;
 

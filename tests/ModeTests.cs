@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -120,7 +119,7 @@ public class ModeTests
 		game.Start(5, 0);
 		string played = "";
 		float[] bomb = PlayUntil(game, cubes => cubes.FirstOrDefault(c => c[4] == 1 && c[5] == 0 && c[1] > 0), ref played);
-		Assert.Contains("play aHighscore", game.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", bomb[0] + 52, bomb[1] + 92)));
+		Assert.Contains("play aHighscore", game.Click(bomb));
 	}
 
 	[Fact]

@@ -87,7 +87,15 @@ class Session
 		float[] target = Targets().OrderBy(c => c[1]).LastOrDefault();
 		if (target == null)
 			return Do("wait 0.02");
-		return Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", target[0] + target[2] / 2, target[1] + target[3] / 2 + dy));
+		return Click(target, dy);
+	}
+
+	/// <summary>
+	/// Clicks a renderer's centre, offset by dy.
+	/// </summary>
+	public string Click(float[] cube, float dy = 0)
+	{
+		return Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", cube[0] + cube[2] / 2, cube[1] + cube[3] / 2 + dy));
 	}
 
 	/// <summary>
@@ -97,6 +105,6 @@ class Session
 	{
 		float[] target = Targets().OrderBy(c => c[1]).Last();
 		float[] dark = Cubes().First(c => c[1] == target[1] && c[4] == 0.07f);
-		return Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", dark[0] + dark[2] / 2, dark[1] + dark[3] / 2));
+		return Click(dark);
 	}
 }
