@@ -100,14 +100,14 @@ public class ModeTests
 	}
 
 	// Taps the targets until a renderer fits, for up to 10 s.
-	static float[] PlayUntil(Session game, Func<List<float[]>, float[]> fits, ref string played)
+	static float[] PlayUntil(Session game, Func<List<float[]>, float[]> fits)
 	{
 		for (int i = 0; i < 600; i++)
 		{
 			float[] found = fits(game.Cubes());
 			if (found != null)
 				return found;
-			played += game.Tap();
+			game.Tap();
 		}
 		return null;
 	}
@@ -117,8 +117,7 @@ public class ModeTests
 	{
 		Session game = new Session("game");
 		game.Start(5, 0);
-		string played = "";
-		float[] bomb = PlayUntil(game, cubes => cubes.FirstOrDefault(c => c[4] == 1 && c[5] == 0 && c[1] > 0), ref played);
+		float[] bomb = PlayUntil(game, cubes => cubes.FirstOrDefault(c => c[4] == 1 && c[5] == 0 && c[1] > 0));
 		Assert.Contains("play aHighscore", game.Click(bomb));
 	}
 
@@ -145,13 +144,12 @@ public class ModeTests
 	{
 		Session game = new Session("game");
 		game.Start(5, 2);
-		string played = "";
 		Assert.NotNull(PlayUntil(game, cubes =>
 		{
 			List<float[]> targets = game.Targets();
 			float[] lowest = targets.OrderBy(c => c[1]).LastOrDefault();
 			return lowest != null && targets.Count(c => c[1] == lowest[1]) == 2 ? lowest : null;
-		}, ref played));
+		}));
 		string ended = game.Do("wait 3");
 		Assert.Contains("play aHighscore", ended);
 		Assert.DoesNotContain("play aDead", ended);
