@@ -487,7 +487,8 @@ public class TileManager : MonoBehaviour
 
         int Spawn_B = -1;
 
-        if (IsDouble)
+        // A second target only fits while the spawn limit leaves room for two.
+        if (IsDouble && (s_MaxSpawn == -1 || s_CurrentSpawn + 2 <= s_MaxSpawn))
         if (--DoubleCD <= 0)
         {
             // Adding 1 to 3 modulo 4 always picks a column different from Spawn_A.
