@@ -64,7 +64,6 @@ public class HudManager : MonoBehaviour
 	public void MyUpdate()
 	{
 		float speed = 3f;
-		float speed2 = speed;
 		
 		float dt = Time.deltaTime;
 		
@@ -74,12 +73,12 @@ public class HudManager : MonoBehaviour
 			if(i != SelectedIndex)
 				for(int j = 0; j < 3; j++)
 					if(Buttons[i].innerOffset[j] < 1)
-						Buttons[i].innerOffset[j] = Mathf.Min(1f, Buttons[i].innerOffset[j] + dt * speed2);
+						Buttons[i].innerOffset[j] = Mathf.Min(1f, Buttons[i].innerOffset[j] + dt * speed);
 		
 		if(SelectedIndex != -1)
 			for(int i = 0; i < 3; i++)
 				if(Buttons[SelectedIndex].innerOffset[i] > 0)
-					Buttons[SelectedIndex].innerOffset[i] = Mathf.Max(0f, Buttons[SelectedIndex].innerOffset[i] - dt * speed2);
+					Buttons[SelectedIndex].innerOffset[i] = Mathf.Max(0f, Buttons[SelectedIndex].innerOffset[i] - dt * speed);
 
 		// Offset 0 means fully on screen, 1 means slid off; the menu slides out whenever neither
 		// menu nor More screen is active.
@@ -100,8 +99,7 @@ public class HudManager : MonoBehaviour
 	{
 		if(!GameManager.InMenu) return;
 
-		var touchs = Util.GetTouchDownPositions();
-		foreach(Vector3 t in touchs)
+		foreach(Vector3 t in Util.GetTouchDownPositions())
 		{
 			for(int i = 0; i < Buttons.Length; i++)
 				if(Buttons[i].mainRect.Contains(t) && Buttons[i].offset <= 0)
@@ -173,12 +171,10 @@ public class HudManager : MonoBehaviour
 			{
 				bool isLeft = (i % 2 == 0);
 				
-				float renderWidth = 1f;
-				
 				Rect mainRect = Buttons[i].mainRect;
 				// Left-column buttons slide off to the left and right-column ones to the right, by
 				// up to half the screen width.
-				float offset = Buttons[i].offset * width * (isLeft ? -1 : 1) * renderWidth;
+				float offset = Buttons[i].offset * width * (isLeft ? -1 : 1);
 				mainRect.x += offset;
 				
 				GUI.color = colors[Buttons[i].colorIndex];
@@ -197,12 +193,10 @@ public class HudManager : MonoBehaviour
 				
 				for(int j = 0; j < 3; j++)
 				{
-					float renderWidth = 1f;
-					
 					if(Buttons[i].innerOffset[j] < 1)
 					{
 						Rect innerRect = Buttons[i].inner[j];
-						float offset = Buttons[i].innerOffset[j] * width * (isLeft ? -1 : 1) * renderWidth;
+						float offset = Buttons[i].innerOffset[j] * width * (isLeft ? -1 : 1);
 						innerRect.x += offset;
 						
 						GUI.color = colors[Buttons[i].colorIndices[j]];
