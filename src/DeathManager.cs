@@ -41,7 +41,7 @@ public class DeathManager : MonoBehaviour {
 			TimeSinceState += Time.deltaTime;
 			// Fades in at 1 per second, so taps are ignored for the first half second. Fading out
 			// runs at 2 per second, taking 0.5 s from full.
-			Alpha = Mathf.Min (1, Alpha + Time.deltaTime * 1);
+			Alpha = Mathf.Min (1, Alpha + Time.deltaTime);
 			if (Alpha >= 0.5f) {
 				foreach (Vector3 vec in Util.GetTouchDownPositions()) {
 					if (PlayRect.Contains (vec)) {
@@ -96,37 +96,32 @@ public class DeathManager : MonoBehaviour {
 			float w = Screen.width;
 			float h = Screen.height;
 
-			float fadeAlpha = Alpha * 1;
-
 			// Mode 0 gets a red backdrop. Other modes use the selected theme colour scaled to 60%.
 			if (ModeIndex == 0) {
-				GUI.color = new Color (0.9f, 0, 0, fadeAlpha);
+				GUI.color = new Color (0.9f, 0, 0, Alpha);
 			} else {
 				Color col = GameManager.Instance.ThemeManager.colors [GameManager.Instance.ThemeManager.SelectionIndex] * 0.6f;
-				col.a = fadeAlpha;
+				col.a = Alpha;
 				GUI.color = col;
 			}
 			GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), WhitePixel);
 			GUI.color = Color.white;
 
 			float logoF = 0.036f * h;
-			GUI.color = new Color (1, 1, 1, fadeAlpha);
+			GUI.color = new Color (1, 1, 1, Alpha);
 			GUI.skin.label.fontSize = (int)logoF;
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
 
-			float offset = (h * 0.05f);
-
-	
 			GUI.Label (new Rect (0, h * 0.002f, w, logoF * 2 + (h * 0.10f)), "Don't tap the black tiles 3D");
 
 			float logoF2 = 0.1f * h;
-			GUI.color = new Color (1, 1, 1, fadeAlpha);
+			GUI.color = new Color (1, 1, 1, Alpha);
 			GUI.skin.label.fontSize = (int)logoF2;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			GUI.Label (new Rect (0, h * 0.18f, w, logoF2), Mode);
 
 			float logoF3 = 0.06f * h;
-			GUI.color = new Color (1, 1, 1, fadeAlpha);
+			GUI.color = new Color (1, 1, 1, Alpha);
 			GUI.skin.label.fontSize = (int)logoF3;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			// Starts 5% of the height above the bottom of the mode label, with 10% extra height.
@@ -181,18 +176,18 @@ public class DeathManager : MonoBehaviour {
 			// first 0.05 s of every 0.1 s and white for the rest.
 			if (ScoreManager.NewHighScore && TimeSinceState < 1.5f) {
 				if (TimeSinceState % 0.1f < 0.05f) {
-					GUI.color = new Color (0, 0, 0, fadeAlpha);
+					GUI.color = new Color (0, 0, 0, Alpha);
 				} else {
-					GUI.color = new Color (1, 1, 1, fadeAlpha);
+					GUI.color = new Color (1, 1, 1, Alpha);
 				}
 			} else {
-				GUI.color = new Color (0, 0, 0, fadeAlpha);
+				GUI.color = new Color (0, 0, 0, Alpha);
 			}
 			GUI.skin.label.fontSize = (int)(h * 0.12f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			GUI.Label (new Rect (0, h * 0.36f, w, h * 0.2f), message);
 
-			GUI.color = new Color (0, 0, 0, fadeAlpha);
+			GUI.color = new Color (0, 0, 0, Alpha);
 			GUI.skin.label.fontSize = (int)(h * 0.05f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			GUI.Label (new Rect (0, h * 0.45f, w, h * 0.2f), besttime);

@@ -35,7 +35,7 @@ public class VictoryManager : MonoBehaviour
         {
             TimeSinceState += Time.deltaTime;
 
-            Alpha = Mathf.Min(1, Alpha + Time.deltaTime * 1);
+            Alpha = Mathf.Min(1, Alpha + Time.deltaTime);
             // Buttons respond only once the screen has faded at least halfway in, which takes half
             // a second.
             if (Alpha >= 0.5f)
@@ -105,26 +105,24 @@ public class VictoryManager : MonoBehaviour
             float has_w = Screen.width;
             float has_h = Screen.height;
 
-            float Alpha2 = Alpha * 1f;
-
-            GUI.color = new Color(0, 0.7f, 0.23f, Alpha2);
+            GUI.color = new Color(0, 0.7f, 0.23f, Alpha);
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), WhitePixel);
             GUI.color = Color.white;
 
             float TopTitle_ScoreHeight = has_h * 0.036f;
-            GUI.color = new Color(1, 1, 1, Alpha2);
+            GUI.color = new Color(1, 1, 1, Alpha);
             GUI.skin.label.fontSize = (int)TopTitle_ScoreHeight;
             GUI.skin.label.alignment = TextAnchor.UpperCenter;
             GUI.Label(new Rect(0, has_h * 0.008f, has_w, TopTitle_ScoreHeight * 2), "Don't tap the black tile 3D");
 
             float Y_Mode = has_h * 0.100f;
-            GUI.color = new Color(1, 1, 1, Alpha2);
+            GUI.color = new Color(1, 1, 1, Alpha);
             GUI.skin.label.fontSize = (int)Y_Mode;
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
             GUI.Label(new Rect(0, has_h * 0.18f, has_w, Y_Mode), ModeText);
 
             float Y_Dif = has_h * 0.06f;
-            GUI.color = new Color(1, 1, 1, Alpha2);
+            GUI.color = new Color(1, 1, 1, Alpha);
             GUI.skin.label.fontSize = (int)Y_Dif;
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
             GUI.Label(new Rect(0, has_h * 0.18f + Y_Mode, has_w, Y_Dif), ModeDif);
@@ -179,11 +177,11 @@ public class VictoryManager : MonoBehaviour
             // seconds.
             if (ScoreManager.NewHighScore && TimeSinceState < 1.5f)
                 if (TimeSinceState % 0.1f < 0.05f)
-                    GUI.color = new Color(0, 0, 0, Alpha2);
+                    GUI.color = new Color(0, 0, 0, Alpha);
                 else
-                    GUI.color = new Color(1, 1, 1, Alpha2);
+                    GUI.color = new Color(1, 1, 1, Alpha);
             else
-                GUI.color = new Color(0, 0, 0, Alpha2);
+                GUI.color = new Color(0, 0, 0, Alpha);
 
             GUI.skin.label.fontSize = (int)(has_h * 0.12f);
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
@@ -191,7 +189,7 @@ public class VictoryManager : MonoBehaviour
             GUI.Label(new Rect(0, has_h * 0.36f, has_w, has_h * 0.2f), text1);
             if (ModeIndex != 0 || ScoreManager.BestTime > 0)
             {
-                GUI.color = new Color(0, 0, 0, Alpha2);
+                GUI.color = new Color(0, 0, 0, Alpha);
                 GUI.skin.label.fontSize = (int)(has_h * 0.05f);
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                 GUI.Label(new Rect(0, has_h * 0.45f, has_w, has_h * 0.2f), text2);
