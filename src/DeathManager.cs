@@ -107,28 +107,28 @@ public class DeathManager : MonoBehaviour {
 			GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), WhitePixel);
 			GUI.color = Color.white;
 
-			float logoF = 0.036f * h;
+			float titleSize = 0.036f * h;
 			GUI.color = new Color (1, 1, 1, Alpha);
-			GUI.skin.label.fontSize = (int)logoF;
+			GUI.skin.label.fontSize = (int)titleSize;
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
 
-			GUI.Label (new Rect (0, h * 0.002f, w, logoF * 2 + (h * 0.10f)), "Don't tap the black tiles 3D");
+			GUI.Label (new Rect (0, h * 0.002f, w, titleSize * 2 + (h * 0.10f)), "Don't tap the black tiles 3D");
 
-			float logoF2 = 0.1f * h;
+			float modeSize = 0.1f * h;
 			GUI.color = new Color (1, 1, 1, Alpha);
-			GUI.skin.label.fontSize = (int)logoF2;
+			GUI.skin.label.fontSize = (int)modeSize;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-			GUI.Label (new Rect (0, h * 0.18f, w, logoF2), Mode);
+			GUI.Label (new Rect (0, h * 0.18f, w, modeSize), Mode);
 
-			float logoF3 = 0.06f * h;
+			float difficultySize = 0.06f * h;
 			GUI.color = new Color (1, 1, 1, Alpha);
-			GUI.skin.label.fontSize = (int)logoF3;
+			GUI.skin.label.fontSize = (int)difficultySize;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			// Starts 5% of the height above the bottom of the mode label, with 10% extra height.
 			// With h = 1000, the mode label spans 180 to 280, this rect spans 230 to 390, and the
 			// text centres at 310.
-			float y = h * 0.18f + logoF2 - Screen.height * 0.05f;
-			GUI.Label (new Rect (0, y, w, logoF3 + Screen.height * 0.05f * 2), Diff);
+			float y = h * 0.18f + modeSize - Screen.height * 0.05f;
+			GUI.Label (new Rect (0, y, w, difficultySize + Screen.height * 0.05f * 2), Diff);
 
 			GUI.skin.label.fontSize = (int)(h * 0.065f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
@@ -139,37 +139,37 @@ public class DeathManager : MonoBehaviour {
 			// shows speed per second, and modes 1, 2, 4 and 5 show tap counts. Any other index
 			// leaves both strings empty.
 			string message = string.Empty;
-			string besttime = string.Empty;
+			string bestText = string.Empty;
 			if (ModeIndex == 0) {
 				message = "Failed!";
 				if (ScoreManager.BestTime > 0) {
-					besttime = "Best: " + ScoreManager.BestTime.ToString ("F2") + "\"";
+					bestText = "Best: " + ScoreManager.BestTime.ToString ("F2") + "\"";
 				}
 
 			}
 			if (ModeIndex == 1) {
 				message = string.Empty + ScoreManager.CurrentTap;
-				besttime = "Best: " + ScoreManager.BestTap;
+				bestText = "Best: " + ScoreManager.BestTap;
 			}
 			if (ModeIndex == 2) {
 				message = string.Empty + ScoreManager.CurrentTap;
-				besttime = "Best: " + ScoreManager.BestTap;
+				bestText = "Best: " + ScoreManager.BestTap;
 			}
 			if (ModeIndex == 3) {
 				message = string.Empty + ScoreManager.CurrentSpeed.ToString ("F2") + "/s";
-				besttime = "Best: " + ScoreManager.BestSpeed.ToString ("F2") + "/s";
+				bestText = "Best: " + ScoreManager.BestSpeed.ToString ("F2") + "/s";
 			}
 			if (ModeIndex == 4) {
 				message = string.Empty + ScoreManager.CurrentTap;
-				besttime = "Best: " + ScoreManager.BestTap;
+				bestText = "Best: " + ScoreManager.BestTap;
 			}
 			if (ModeIndex == 5) {
 				message = string.Empty + ScoreManager.CurrentTap;
-				besttime = "Best: " + ScoreManager.BestTap;
+				bestText = "Best: " + ScoreManager.BestTap;
 			}
 
 			if (ScoreManager.NewHighScore) {
-				besttime = "Old " + besttime;
+				bestText = "Old " + bestText;
 			}
 
 			// On a new high score, the message blinks for 1.5 s after Init. It is black for the
@@ -190,7 +190,7 @@ public class DeathManager : MonoBehaviour {
 			GUI.color = new Color (0, 0, 0, Alpha);
 			GUI.skin.label.fontSize = (int)(h * 0.05f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-			GUI.Label (new Rect (0, h * 0.45f, w, h * 0.2f), besttime);
+			GUI.Label (new Rect (0, h * 0.45f, w, h * 0.2f), bestText);
 		}
 	}
 }

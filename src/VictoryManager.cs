@@ -18,10 +18,10 @@ public class VictoryManager : MonoBehaviour
     
     public void MyStart()
     {
-        float has_w = Screen.width;
-        float has_h = Screen.height;
-        ExitRect = new Rect(has_w * 0.04f, has_h * 0.65f, has_w * 0.46f, has_h * 0.15f);
-        PlayRect = new Rect(has_w * 0.50f, has_h * 0.65f, has_w * 0.46f, has_h * 0.15f);
+        float w = Screen.width;
+        float h = Screen.height;
+        ExitRect = new Rect(w * 0.04f, h * 0.65f, w * 0.46f, h * 0.15f);
+        PlayRect = new Rect(w * 0.50f, h * 0.65f, w * 0.46f, h * 0.15f);
     }
 
     public void Reset()
@@ -102,76 +102,76 @@ public class VictoryManager : MonoBehaviour
             string ModeText = mode.Mode;
             string ModeDif = mode.Difficulty;
 
-            float has_w = Screen.width;
-            float has_h = Screen.height;
+            float w = Screen.width;
+            float h = Screen.height;
 
             GUI.color = new Color(0, 0.7f, 0.23f, Alpha);
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), WhitePixel);
             GUI.color = Color.white;
 
-            float TopTitle_ScoreHeight = has_h * 0.036f;
+            float titleSize = h * 0.036f;
             GUI.color = new Color(1, 1, 1, Alpha);
-            GUI.skin.label.fontSize = (int)TopTitle_ScoreHeight;
+            GUI.skin.label.fontSize = (int)titleSize;
             GUI.skin.label.alignment = TextAnchor.UpperCenter;
-            GUI.Label(new Rect(0, has_h * 0.008f, has_w, TopTitle_ScoreHeight * 2), "Don't tap the black tile 3D");
+            GUI.Label(new Rect(0, h * 0.008f, w, titleSize * 2), "Don't tap the black tile 3D");
 
-            float Y_Mode = has_h * 0.100f;
+            float modeSize = h * 0.100f;
             GUI.color = new Color(1, 1, 1, Alpha);
-            GUI.skin.label.fontSize = (int)Y_Mode;
+            GUI.skin.label.fontSize = (int)modeSize;
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-            GUI.Label(new Rect(0, has_h * 0.18f, has_w, Y_Mode), ModeText);
+            GUI.Label(new Rect(0, h * 0.18f, w, modeSize), ModeText);
 
-            float Y_Dif = has_h * 0.06f;
+            float difficultySize = h * 0.06f;
             GUI.color = new Color(1, 1, 1, Alpha);
-            GUI.skin.label.fontSize = (int)Y_Dif;
+            GUI.skin.label.fontSize = (int)difficultySize;
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-            GUI.Label(new Rect(0, has_h * 0.18f + Y_Mode, has_w, Y_Dif), ModeDif);
+            GUI.Label(new Rect(0, h * 0.18f + modeSize, w, difficultySize), ModeDif);
 
-            GUI.skin.label.fontSize = (int)(has_h * 0.065f);
+            GUI.skin.label.fontSize = (int)(h * 0.065f);
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
             GUI.Label(ExitRect, "Exit");
             GUI.Label(PlayRect, "Again");
 
-            string text1 = string.Empty;
-            string text2 = string.Empty;
+            string message = string.Empty;
+            string bestText = string.Empty;
 
             if (ModeIndex == 0)
             {
-                text1 = string.Empty + ScoreManager.CurrentTime.ToString("F2") + "\"";
+                message = string.Empty + ScoreManager.CurrentTime.ToString("F2") + "\"";
                 // In mode 0 a best time of zero means none is recorded yet, so no best line is
                 // shown.
                 if (ScoreManager.BestTime > 0)
-                    text2 = "Best: " + ScoreManager.BestTime.ToString("F2") + "\"";
+                    bestText = "Best: " + ScoreManager.BestTime.ToString("F2") + "\"";
             }
             if (ModeIndex == 1)
             {
-                text1 = string.Empty + ScoreManager.CurrentTap;
-                text2 = "Best: " + ScoreManager.BestTap;
+                message = string.Empty + ScoreManager.CurrentTap;
+                bestText = "Best: " + ScoreManager.BestTap;
             }
             if (ModeIndex == 2)
             {
-                text1 = string.Empty + ScoreManager.CurrentTap;
-                text2 = "Best: " + ScoreManager.BestTap;
+                message = string.Empty + ScoreManager.CurrentTap;
+                bestText = "Best: " + ScoreManager.BestTap;
             }
             if (ModeIndex == 3)
             {
-                text1 = string.Empty + ScoreManager.CurrentSpeed.ToString("F2") + "/s";
-                text2 = "Best: " + ScoreManager.BestSpeed.ToString("F2") + "/s";
+                message = string.Empty + ScoreManager.CurrentSpeed.ToString("F2") + "/s";
+                bestText = "Best: " + ScoreManager.BestSpeed.ToString("F2") + "/s";
             }
             if (ModeIndex == 4)
             {
-                text1 = string.Empty + ScoreManager.CurrentTap;
-                text2 = "Best: " + ScoreManager.BestTap;
+                message = string.Empty + ScoreManager.CurrentTap;
+                bestText = "Best: " + ScoreManager.BestTap;
             }
             if (ModeIndex == 5)
             {
-                text1 = string.Empty + ScoreManager.CurrentTap;
-                text2 = "Best: " + ScoreManager.BestTap;
+                message = string.Empty + ScoreManager.CurrentTap;
+                bestText = "Best: " + ScoreManager.BestTap;
             }
 
             // On a new record the previous best is labelled as old.
             if (ScoreManager.NewHighScore)
-                text2 = "Old " + text2;
+                bestText = "Old " + bestText;
 
             // For the first 1.5 seconds a new record flashes between black and white every 0.05
             // seconds.
@@ -183,16 +183,16 @@ public class VictoryManager : MonoBehaviour
             else
                 GUI.color = new Color(0, 0, 0, Alpha);
 
-            GUI.skin.label.fontSize = (int)(has_h * 0.12f);
+            GUI.skin.label.fontSize = (int)(h * 0.12f);
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 
-            GUI.Label(new Rect(0, has_h * 0.36f, has_w, has_h * 0.2f), text1);
+            GUI.Label(new Rect(0, h * 0.36f, w, h * 0.2f), message);
             if (ModeIndex != 0 || ScoreManager.BestTime > 0)
             {
                 GUI.color = new Color(0, 0, 0, Alpha);
-                GUI.skin.label.fontSize = (int)(has_h * 0.05f);
+                GUI.skin.label.fontSize = (int)(h * 0.05f);
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-                GUI.Label(new Rect(0, has_h * 0.45f, has_w, has_h * 0.2f), text2);
+                GUI.Label(new Rect(0, h * 0.45f, w, h * 0.2f), bestText);
             }
 
 
