@@ -251,18 +251,18 @@ public class ModeManager : MonoBehaviour
 			GUI.color = Color.black;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			GUI.skin.label.fontSize = (int)(height);
-			Rect rect2 = tileManager.FirstTargetRect;
-			rect2.x -= Screen.height * 0.005f; // Circle font offset
-			GUI.Label(rect2, "START");
+			Rect startRect = tileManager.FirstTargetRect;
+			startRect.x -= Screen.height * 0.005f; // Circle font offset
+			GUI.Label(startRect, "START");
 		}
 	}
 	
 	Rect OffsetRect(Rect rect)
 	{
-		float scary = Screen.height * (0.012f / 2f);
+		float offset = Screen.height * (0.012f / 2f);
 		
-		rect.x += scary;
-		rect.y += scary;
+		rect.x += offset;
+		rect.y += offset;
 		
 		return rect;
 	}
@@ -270,10 +270,10 @@ public class ModeManager : MonoBehaviour
 	void DrawProgress(float ratio)
 	{
 		GUI.color = Color.black;
-		float scary = Screen.height * (0.003f * 2f);
+		float border = Screen.height * (0.003f * 2f);
 		// The black border is dropped at zero ratio so an empty bar leaves no dark sliver.
-		if(ratio <= 0) scary = 0;
-		GUI.DrawTexture(new Rect(-scary, -scary, Screen.width * ratio + scary * 2f, Screen.height * 0.02f + scary * 2f), GameManager.Instance.TileManager.WhitePixel);
+		if(ratio <= 0) border = 0;
+		GUI.DrawTexture(new Rect(-border, -border, Screen.width * ratio + border * 2f, Screen.height * 0.02f + border * 2f), GameManager.Instance.TileManager.WhitePixel);
 		// Colour runs from red at ratio 0 to yellow at 0.5 to green at 1, channels clamped to 1.
 		GUI.color = new Color(2 - ratio * 2, ratio * 2, 0, 1);
 		GUI.DrawTexture(new Rect(0, 0, Screen.width * ratio, Screen.height * 0.02f), GameManager.Instance.TileManager.WhitePixel);
