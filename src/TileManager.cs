@@ -37,20 +37,20 @@ public class TileManager : MonoBehaviour
     public float TimeRemainingTapRatio
     {
         // Assumes a relay quota of 50 taps; with 10 taps left the ratio is 40 / 50 = 0.8.
-        get { return ((float)(50-s_Relay_TapRemaining)) / ((float)50); }
+        get { return (50 - s_Relay_TapRemaining) / 50f; }
     }
     
     public float TimeRemainingRatio
     {
 		// s_TimeLimit is -1 until a mode sets it, so the ratio is only meaningful in timed modes.
-		get { return (s_TimeLimit - s_CurrentTime)/((float)s_TimeLimit); }
+		get { return (s_TimeLimit - s_CurrentTime) / s_TimeLimit; }
 	}
     
     public float TappedRatio
     {
 		// s_MaxSpawn is -1 until a mode sets it, so the ratio is only meaningful in modes with a
 		// spawn limit.
-		get { return ((float)s_TapCount) / ((float)s_MaxSpawn); }
+		get { return (float)s_TapCount / s_MaxSpawn; }
 	}
     
     public Rect FirstTargetRect
@@ -198,7 +198,7 @@ public class TileManager : MonoBehaviour
         if (WaitForInput)
             YMove = 0f;
 
-        // Don't move in menm
+        // Don't move in menu
         if (GameManager.InMenu)
             YMove = 0f;
         
@@ -275,7 +275,6 @@ public class TileManager : MonoBehaviour
     {
         float dist = 10;
 
-        Transform camT = Camera.main.transform;
         Ray ray = Camera.main.ScreenPointToRay(new Vector3(pt.x, Screen.height - pt.y, 0));
         Vector3 position = ray.GetPoint(dist);
 
@@ -373,7 +372,7 @@ public class TileManager : MonoBehaviour
                     if (WhichRow == -1 && tiles[i].IsTarget && !tiles[i].IsTap)
                         WhichRow = i / 4;
 
-                bool HappyInput = false;
+                bool HitTarget = false;
                 for (int y = 0; y * 4 < tiles.Count; y++)
                 {
                     for (int x = 0; x < 4; x++)
@@ -381,20 +380,19 @@ public class TileManager : MonoBehaviour
                         int tileIndex = y * 4 + x;
                         if (tiles[tileIndex].IsTarget)
                         {
-                            Rect origin = tiles[0].rect;
-                            origin = tiles[tileIndex].rect;
+                            Rect hitBox = tiles[tileIndex].rect;
 
                             // Only the current row gets an enlarged hit box, 5% wider on each side
                             // and 40% taller above and below, to forgive near misses.
                             if (y == WhichRow && !tiles[tileIndex].IsTap)
                             {
-                                origin.x -= XStep * 0.05f;
-                                origin.y -= YStep * 0.4f;
-                                origin.width += XStep * 0.1f;
-                                origin.height += YStep * 0.8f;
+                                hitBox.x -= XStep * 0.05f;
+                                hitBox.y -= YStep * 0.4f;
+                                hitBox.width += XStep * 0.1f;
+                                hitBox.height += YStep * 0.8f;
                             }
 
-                            if (origin.Contains(touch))
+                            if (hitBox.Contains(touch))
                             {
                                 if (y == WhichRow)
                                 {
@@ -413,14 +411,14 @@ public class TileManager : MonoBehaviour
                                 }
                                 // Touching any target, even in a wrong row, counts as a harmless
                                 // tap and never triggers death.
-                                HappyInput = true;
+                                HitTarget = true;
                             }
                         }
                     }
                 }
 
                 // Fail condition
-                if (!HappyInput)
+                if (!HitTarget)
                 {
                     for (int i = 0; i < tiles.Count; i++)
                     {
