@@ -232,7 +232,7 @@ public class ModeManager : MonoBehaviour
 		}
 		else if(ModeIndex == 4)
 		{
-			DrawProgress(tileManager.TimeRemainingTapRatio);
+			DrawProgress(tileManager.RelayTappedRatio);
 		}
 		
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;

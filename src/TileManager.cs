@@ -34,7 +34,7 @@ public class TileManager : MonoBehaviour
         }
     }
     
-    public float TimeRemainingTapRatio
+    public float RelayTappedRatio
     {
         // Assumes a relay quota of 50 taps; with 10 taps left the ratio is 40 / 50 = 0.8.
         get { return (50 - s_Relay_TapRemaining) / 50f; }
